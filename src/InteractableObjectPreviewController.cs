@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InteractableObjectPreviewController : MonoBehaviour {
+	
+	private static InteractableObjectPreviewController _instance;
+	
+	public Button pickupButton;
+	public Text interactableName;
+	
+	public static InteractableObjectPreviewController Instace{
+		get{
+			return _instance;
+		}
+	}
+	
+	/// <summary>
+	/// Set in Awake so that other scripts can already read Instace in their Start.
+	/// </summary>
+	private void Awake(){
+		_instance = this;
+	}
+	
+}

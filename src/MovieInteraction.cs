@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base interaction unchanged.
+/// </summary>
+public class MovieInteraction : ObjectInteraction {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour is defined in this class.
+/// </summary>
+public class QuestController : MonoBehaviour
+{
+}
