@@ -50,6 +50,7 @@ public class DoorInteraction : ObjectInteraction {
 		if (OnAnimationStarted != null) {
 			ClickManager.Instance.enabled = false;
 			ClickManager.Instance.interacting = true;
+			OnAnimationStarted();
 		}
 		_animatorComponent.SetBool("isOpen",_open);
 		AudioManager.Instance.PlayAudio(AudioManager.AudioTracks.Door_Open);
@@ -59,6 +60,7 @@ public class DoorInteraction : ObjectInteraction {
 		if( OnAnimationEnded != null ) {
 			ClickManager.Instance.enabled = true;
 			ClickManager.Instance.interacting = false;
+			OnAnimationEnded();
 		}
 		_open = false;
 		InteractionFinish();

@@ -54,6 +54,8 @@ public class RotateHeldObject : MonoBehaviour
 		_targetTransform = target.transform;
 		while (_clickDownHeld)
 		{
+			_xAxis = Input.GetAxis("Mouse X");
+			_yAxis = Input.GetAxis("Mouse Y");
 			if (target != null)
 			{
 				_targetTransform.RotateAround(_targetTransform.position, _mainCameraTransform.right, 

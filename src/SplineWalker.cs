@@ -3,7 +3,7 @@ using UnityEngine;
 public class SplineWalker : MonoBehaviour {
 	
 	public bool lookForward;
-	public BezierSpline spline;
+	public BezierCurve spline;
 	public float duration;
 	private float _progress;
 
@@ -17,6 +17,11 @@ public class SplineWalker : MonoBehaviour {
 	}
 	public void Move(float ammount, float duration){
 		float speed = ammount/duration;
+		if (speed > 0) {
+			_progress = this + speed;
+		} else {
+			_progress = this - Mathf.Abs(speed);
+		}
 	}
 
 	/// <summary>
