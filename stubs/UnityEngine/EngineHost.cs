@@ -118,6 +118,8 @@ namespace UnityEngine
 		}
 
 		private static void Frame() {
+			// What the host's actions destroyed between frames is gone before the frame starts.
+			FlushDestroy();
 			Time.frameCount++;
 			Time.time += FrameTime;
 			Time.deltaTime = FrameTime;

@@ -15,7 +15,12 @@ namespace UnityEngine
 		internal readonly int id = ++_lastId;
 		internal bool destroyed;
 
-		public string name { get; set; }
+		private string _name;
+
+		public virtual string name {
+			get { return _name; }
+			set { _name = value; }
+		}
 
 		public static bool operator ==(Object a, Object b) {
 			bool aNull = IsNull(a);
@@ -182,6 +187,12 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
+
+		/// <summary>The object's name.</summary>
+		public override string name {
+			get { return owner.name; }
+			set { owner.name = value; }
+		}
 
 		public string tag {
 			get { return owner.tag; }
