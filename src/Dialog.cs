@@ -373,6 +373,7 @@ public class Dialog : MonoBehaviour
 
                 SetActorsPosition ();
                 SetAnimations ();
+                StartSounds ();
 
                 if (style == 0) {
                     DialogPanelController.SetHintText (dialogText, Color.white);

@@ -60,6 +60,7 @@ public class ObservableSection : MonoBehaviour {
         if(_sprite != null) {
             _sprite.SetActive(false);
         }
+        gameObject.SetActive(false);
     }
 
     void OnClickEvent() {

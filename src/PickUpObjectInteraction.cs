@@ -279,7 +279,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 		// The key binding is removed with the same delegate it was added with, so removal depends
 		// on both calls naming the same method.
 		KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Return,StoreInInventory);
-		ItemList.NewItem(itemName,icon);
+		ItemList.NewItem(LocalizationManager.Instance.GetLocalizedText (itemName.ToLower()).GetNamedItem("text").InnerXml,icon);
 		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
 		InteractableObjectPreviewController.Instace.interactableName.gameObject.SetActive (false);
 		AudioManager.Instance.PlayAudio (AudioManager.AudioTracks.Store_Inventory);
@@ -307,6 +307,9 @@ public class PickUpObjectInteraction : ObjectInteraction
 	/// from it.
 	/// </summary>
 	private void EndStorageFunction(){
+		for (int i = 0; i < _observableSections.Count; i++) {
+			_observableSections [i].Deactivate ();
+		}
 		Destroy (_spriteGameObject);
 		this.gameObject.SetActive (false);
 		readyToDelete = true;
