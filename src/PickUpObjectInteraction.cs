@@ -294,11 +294,13 @@ public class PickUpObjectInteraction : ObjectInteraction
 		// The album is enabled before the event fires, because OpenAlbum does nothing while the
 		// album is disabled.
 		PhotoAlbumController.Instance.EnablePhotoAlbum ();
+		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
+		EndStorageFunction ();
+		// Fired once the photo is put away, so that the parent's back action, which rebinds
+		// Escape, does not take the keys of the album that opens.
 		if (OnStorePhoto != null) {
 			OnStorePhoto (photoType);
 		}
-		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
-		EndStorageFunction ();
 	}
 
 	/// <summary>
