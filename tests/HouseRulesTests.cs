@@ -1,0 +1,104 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Characters = GameController.Characters;
+
+/// <summary>
+/// The rules and error paths that the jobs rest on, in the example's house.
+/// </summary>
+public class HouseRulesTests : HouseTest {
+
+	[Fact]
+	public void EffectsPlayByTrackOrNameAndASingleEffectIsNotRestartedWhilePlaying() {
+		AudioManager audio = AudioManager.Instance;
+		audio.PlayAudio((AudioManager.AudioTracks)40);
+		audio.PlayAudio("Thunder");
+		Assert.Equal(2, EngineHost.Log.Count(line => line == "Warning: The selected audio is not included on the audio manager"));
+		audio.PlayAudio("Rain");
+		Assert.Equal(1, Played("Rain"));
+		audio.PlayAudio(AudioManager.AudioTracks.Door_Locked, false, true);
+		audio.PlayAudio(AudioManager.AudioTracks.Door_Locked, false, true);
+		Assert.Equal(1, Played("Door_Locked"));
+		EngineHost.Wait(1.1f);
+		audio.PlayAudio(AudioManager.AudioTracks.Door_Locked, false, true);
+		audio.PlayAudio(AudioManager.AudioTracks.Door_Locked);
+		Assert.Equal(3, Played("Door_Locked"));
+	}
+
+	[Fact]
+	public void HintsFitTheFamilyMemberOrTheObjectAskedWhileTheirObjectiveIsOpen() {
+		Assert.Equal(new[] { "Dad, why is the bathroom locked?", "Ask me later, sweetie. Have you seen Grandpa's picture up there?" }, Ask(Characters.Father, "ccg_character_father"));
+		// Grandpa's hint has a question whose key has no text: the question is empty.
+		Assert.Null(LocalizationManager.Instance.GetLocalizedText("question_grandpa"));
+		Assert.Equal(new[] { "", "Push that old chair under it, little one." }, Ask(Characters.GrandPa, "ccg_character_GrandPa"));
+		Assert.Equal(new[] { "Humm...", "" }, Ask(Characters.Mother, "ccg_character_mother"));
+		Assert.Equal("It's locked. Maybe Dad knows why.", Ask(Characters.Amy, "BathroomDoor")[0]);
+		Assert.Equal("It's too high. I can't reach it.", Ask(Characters.Amy, "Picture")[0]);
+		Assert.Equal("Humm...", Ask(Characters.Amy, "Drawer")[0]);
+		Thing("Picture").GetComponent<ObjectInteraction>().InteractionFinish();
+		Assert.Equal("Humm...", Ask(Characters.Father, "ccg_character_father")[0]);
+	}
+
+	private static string[] Ask(Characters who, string caller) {
+		HintController.Instance.ShowHint(who, Thing(caller).GetComponent<ObjectInteraction>());
+		string[] said = { DialogPanelController._AmyText.text, DialogPanelController._HintText.text };
+		HintController.Instance.HideHint();
+		return said;
+	}
+
+	[Fact]
+	public void ASubtitledTalkColoursAndSizesItsLinesTimesOneAndLogsTheStatesItLacks() {
+		GameObject talk = EngineHost.CreatePrefab("HallOnly");
+		talk.AddComponent<Dialog>().file = "FamilyTalk";
+		GameObject hall = new GameObject("Hall");
+		hall.transform.SetParent(talk.transform);
+		DialogState state = hall.AddComponent<DialogState>();
+		state.stateName = "Hall";
+		state.fatherPosition = hall.transform;
+		state.cameraPosition = hall.transform;
+		hall.AddComponent<Camera>().enabled = false;
+		Dialog dialog = ((GameObject)Object.Instantiate(talk)).GetComponent<Dialog>();
+		int finished = 0;
+		dialog.OnDialogFinish += () => finished++;
+		Text subtitle = SubtitlesController.Instance.textComponent;
+		dialog.DialogStart(1);
+		Play("wait 1.5");
+		Assert.Equal("There you are, Amy! Come here.", subtitle.text);
+		Assert.Equal(24, subtitle.fontSize);
+		Assert.Equal(ConversationController.Instance.fatherDialogColor, subtitle.color);
+		Assert.Equal("Hall", Viewing);
+		Play("key Return", "wait 1");
+		Assert.Equal("I found Grandpa's picture!", subtitle.text);
+		Assert.Equal(ConversationController.Instance.amyDialogColor, subtitle.color);
+		// The timed line moves on by itself; the next line's state is not in this talk.
+		Play("wait 2.5");
+		Assert.Equal("That's your grandma and me, long ago.", subtitle.text);
+		Assert.Equal(20, subtitle.fontSize);
+		Assert.True(Logged("talk_grandpa_1"));
+		Play("key Return", "wait 1", "key Return");
+		Assert.Equal(1, finished);
+		Assert.False(subtitle.gameObject.activeInHierarchy);
+		Assert.Equal("AmyRoomCamera", Viewing);
+	}
+
+	[Fact]
+	public void TheAlbumOpenedByFilingAPhotoClosesOnEscape() {
+		Play("click HallwayFloor", "wait 4", "press Drawer", "wait 2", "press PhotoA", "wait 1.5", "key Return", "wait 1.5");
+		Assert.Equal("A", AlbumShows());
+		Play("key Escape");
+		Assert.Equal("", AlbumShows());
+	}
+
+	[Fact]
+	public void HomeLeadsBackToTheStartScreenOnceACutsceneHasEnabledItAndSceneButtonsLoadTheirLevel() {
+		Play("key Home");
+		Assert.Equal("House", Scenes.Current);
+		Continue(GameController.GameStates.Stage_1);
+		Play("click HallwayFloor", "wait 4", "click FamilyTalkZone", "wait 3", "press DialogButton", "wait 2.5", "press DialogButton", "press DialogButton", "wait 1.5", "key Return", "key Return", "key Home");
+		Assert.Equal("StartScreen", Scenes.Current);
+		Play("call ChangeScene MainMenuScene");
+		Assert.Equal("MainMenu", Scenes.Current);
+		Assert.True(Logged("There is no level named MainMenu"));
+	}
+}
