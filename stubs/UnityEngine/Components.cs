@@ -120,8 +120,6 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Collider collider;
-
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -203,8 +201,6 @@ namespace UnityEngine
 		[NonSerialized] private bool _hasPath;
 		[NonSerialized] private bool _stopped;
 		[NonSerialized] private Vector3 _destination;
-
-		public Vector3 destination { get { return _destination; } }
 
 		public bool SetDestination(Vector3 target) {
 			if (!isActiveAndEnabled) {

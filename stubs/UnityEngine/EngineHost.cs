@@ -27,15 +27,11 @@ namespace UnityEngine
 		/// <summary>The name of every clip that an AudioSource started.</summary>
 		public static readonly List<string> Sounds = new List<string>();
 
-		/// <summary>Also print Debug lines to the console.</summary>
-		public static bool Echo;
-
 		private static readonly List<GameObject> _objects = new List<GameObject>();
 		private static readonly List<Object> _pendingDestroy = new List<Object>();
 		private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 		private static bool _loading;
 		private static string _pendingLevel;
-		internal static string loadedLevelName = string.Empty;
 
 		public static IEnumerable<GameObject> SceneObjects {
 			get { return _objects.Where(go => !go.destroyed && !go.IsPrefab).ToList(); }
@@ -49,7 +45,6 @@ namespace UnityEngine
 			_objects.Clear();
 			_pendingDestroy.Clear();
 			_pendingLevel = null;
-			loadedLevelName = string.Empty;
 			Resources.registered.Clear();
 			PlayerPrefs.values.Clear();
 			Physics.contacts.Clear();
@@ -67,7 +62,6 @@ namespace UnityEngine
 			foreach (GameObject go in SceneObjects.Where(go => go.transform.parent == null && !go.persistent)) {
 				DestroyNow(go);
 			}
-			loadedLevelName = levelName;
 			_loading = true;
 			try {
 				SceneBuilder(levelName);

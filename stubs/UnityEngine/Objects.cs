@@ -53,8 +53,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? ((Component)target).gameObject;
 			go.transform.root.gameObject.persistent = true;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -108,8 +106,6 @@ namespace UnityEngine
 			activeSelfField = value;
 			EngineHost.ActivationChanged(affected, wasActive);
 		}
-
-		public bool CompareTag(string value) { return tag == value; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -293,8 +289,6 @@ namespace UnityEngine
 			coroutines.Clear();
 		}
 	}
-
-	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{

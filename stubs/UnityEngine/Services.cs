@@ -83,8 +83,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName { get { return EngineHost.loadedLevelName; } }
-
 		/// <summary>The level loads at the end of the frame.</summary>
 		public static void LoadLevel(string name) { EngineHost.RequestLevel(name); }
 
@@ -153,9 +151,6 @@ namespace UnityEngine
 
 		private static void Write(string line) {
 			EngineHost.Log.Add(line);
-			if (EngineHost.Echo) {
-				Console.WriteLine(line);
-			}
 		}
 	}
 }
