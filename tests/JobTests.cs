@@ -65,6 +65,8 @@ public class JobTests : HouseTest {
 	public void Job04_DoorsCarryAmyAcrossBothWaysAndALockedOneSaysSo() {
 		Play("click HallwayFloor", "wait 4", "click DoorHallSide", "wait 2", "press ParentsDoor");
 		Assert.Equal(1, Played("Door_Open"));
+		// While the door carries her across, every zone stands still.
+		Assert.DoesNotContain(Commands.All<CameraTriggerZone>(), zone => zone._active);
 		// The click during the door's animation is ignored.
 		Play("click HallwayFloor", "wait 2");
 		Near(Thing("DoorRoomSide").transform.position, Amy);
