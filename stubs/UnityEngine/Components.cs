@@ -54,8 +54,6 @@ namespace UnityEngine
 		public Vector3 min;
 		public Vector3 max;
 
-		public Vector3 center { get { return (min + max) / 2f; } }
-
 		internal bool Intersects(Bounds other) {
 			return min.x <= other.max.x && max.x >= other.min.x && min.y <= other.max.y && max.y >= other.min.y && min.z <= other.max.z && max.z >= other.min.z;
 		}
