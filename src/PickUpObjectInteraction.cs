@@ -222,6 +222,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 			_observableSections [i].Deactivate ();
 		}
 		PreviewCameraController.Instance.DeactivatePreviewCamera ();
+		KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Return,StoreInInventory);
 		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
 		InteractableObjectPreviewController.Instace.interactableName.gameObject.SetActive (false);
 

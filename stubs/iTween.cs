@@ -1,7 +1,7 @@
 // Stand-in for iTween, outside code that no registry serves: MoveTo, RotateTo and ScaleBy with the
 // keys the scripts pass ("position", "rotation", "amount", "looktarget", "looktime", "time",
 // "oncomplete"). The object moves, turns and scales evenly over the frames of "time", and
-// "oncomplete" is sent to it at the end.
+// "oncomplete" is sent to it at the end; a new tween of the same kind replaces the running one.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -43,7 +43,15 @@ public class iTween : MonoBehaviour
 		tween._to = Vector3.Scale(tween._from, (Vector3)args["amount"]);
 	}
 
+	/// <summary>A new tween replaces the one of the same kind running on the object, whose
+	/// "oncomplete" then never comes.</summary>
 	private static iTween Launch(GameObject target, Kind kind, Hashtable args) {
+		foreach (iTween running in target.GetComponents<iTween>()) {
+			if (running._kind == kind) {
+				running.enabled = false;
+				Destroy(running);
+			}
+		}
 		iTween tween = target.AddComponent<iTween>();
 		tween._kind = kind;
 		tween._time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;

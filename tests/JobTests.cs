@@ -35,6 +35,9 @@ public class JobTests : HouseTest {
 		Assert.False(Thing("BathroomArt").activeSelf);
 		Assert.True(Prompted("Drawer"));
 		Assert.False(Prompted("ccg_character_GrandPa"));
+		// A click on the father walks her to him on the floor.
+		Play("click ccg_character_father", "wait 3");
+		Assert.Equal(0, Amy.y, 2);
 	}
 
 	[Fact]
@@ -95,6 +98,10 @@ public class JobTests : HouseTest {
 		Near(new Vector3(4, 0.3f, -1.2f), teddy.position);
 		Near(Vector3.one, teddy.localScale);
 		Assert.False(Shown("Teddy bear"));
+		Assert.False(Prompted("TeddyTag"));
+		// Put back, it is not stored by Return; put back while still rising, its section stays hidden.
+		Play("key Return", "press Teddy", "wait 0.3", "key Escape", "wait 2");
+		Assert.Equal(0, Played("Store_Inventory"));
 		Assert.False(Prompted("TeddyTag"));
 		Play("press Teddy", "wait 1.5", "press PickupButton", "wait 1");
 		Assert.Equal(1, Played("Store_Inventory"));

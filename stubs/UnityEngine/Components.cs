@@ -205,7 +205,8 @@ namespace UnityEngine
 				Debug.LogError("\"SetDestination\" can only be called on an active agent.");
 				return false;
 			}
-			_destination = target;
+			// It walks on the floor: the destination is taken at the agent's own height.
+			_destination = new Vector3(target.x, transform.position.y, target.z);
 			_hasPath = true;
 			return true;
 		}
