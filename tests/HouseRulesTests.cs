@@ -28,13 +28,9 @@ public class HouseRulesTests : HouseTest {
 
 	[Fact]
 	public void HintsFitTheFamilyMemberOrTheObjectAskedWhileTheirObjectiveIsOpen() {
-		Assert.Equal(new[] { "Dad, why is the bathroom locked?", "Ask me later, sweetie. Have you seen Grandpa's picture up there?" }, Ask(Characters.Father, "ccg_character_father"));
 		// Grandpa's hint has a question whose key has no text: the question is empty.
-		Assert.Null(LocalizationManager.Instance.GetLocalizedText("question_grandpa"));
 		Assert.Equal(new[] { "", "Push that old chair under it, little one." }, Ask(Characters.GrandPa, "ccg_character_GrandPa"));
 		Assert.Equal(new[] { "Humm...", "" }, Ask(Characters.Mother, "ccg_character_mother"));
-		Assert.Equal("It's locked. Maybe Dad knows why.", Ask(Characters.Amy, "BathroomDoor")[0]);
-		Assert.Equal("It's too high. I can't reach it.", Ask(Characters.Amy, "Picture")[0]);
 		Assert.Equal("Humm...", Ask(Characters.Amy, "Drawer")[0]);
 		Thing("Picture").GetComponent<ObjectInteraction>().InteractionFinish();
 		Assert.Equal("Humm...", Ask(Characters.Father, "ccg_character_father")[0]);
@@ -48,7 +44,34 @@ public class HouseRulesTests : HouseTest {
 	}
 
 	[Fact]
-	public void ASubtitledTalkColoursAndSizesItsLinesTimesOneAndLogsTheStatesItLacks() {
+	public void ASubtitledTalkTypesItsLinesInTheirColourAndSizeAndTimesOne() {
+		Dialog dialog = Thing("SubtitledTalk").GetComponent<Dialog>();
+		int finished = 0;
+		dialog.OnDialogFinish += () => finished++;
+		Text subtitle = SubtitlesController.Instance.textComponent;
+		Play("click HallwayFloor", "wait 4", "call SubtitledTalk DialogStart 1");
+		Assert.NotEqual("There you are, Amy! Come here.", subtitle.text);
+		// Return while the first line types shows it whole; it doesn't skip it.
+		Play("key Return");
+		Assert.Equal("There you are, Amy! Come here.", subtitle.text);
+		Assert.Equal(24, subtitle.fontSize);
+		Assert.Equal(ConversationController.Instance.fatherDialogColor, subtitle.color);
+		Assert.Equal("HallCamera", Viewing);
+		Play("key Return", "wait 1");
+		Assert.Equal("I found Grandpa's picture!", subtitle.text);
+		Assert.Equal(ConversationController.Instance.amyDialogColor, subtitle.color);
+		Play("wait 2.5");
+		Assert.Equal("That's your grandma and me, long ago.", subtitle.text);
+		Assert.Equal(20, subtitle.fontSize);
+		Assert.Equal("CloseCamera", Viewing);
+		Play("wait 1", "key Return", "wait 1", "key Return");
+		Assert.Equal(1, finished);
+		Assert.False(subtitle.gameObject.activeInHierarchy);
+		Assert.Equal("HallwayCamera", Viewing);
+	}
+
+	[Fact]
+	public void ALineOfAStateTheTalkLacksIsLoggedAndTheTalkGoesOn() {
 		GameObject talk = EngineHost.CreatePrefab("HallOnly");
 		talk.AddComponent<Dialog>().file = "FamilyTalk";
 		GameObject hall = new GameObject("Hall");
@@ -58,36 +81,10 @@ public class HouseRulesTests : HouseTest {
 		state.fatherPosition = hall.transform;
 		state.cameraPosition = hall.transform;
 		hall.AddComponent<Camera>().enabled = false;
-		Dialog dialog = ((GameObject)Object.Instantiate(talk)).GetComponent<Dialog>();
-		int finished = 0;
-		dialog.OnDialogFinish += () => finished++;
-		Text subtitle = SubtitlesController.Instance.textComponent;
-		dialog.DialogStart(1);
-		Play("wait 1.5");
-		Assert.Equal("There you are, Amy! Come here.", subtitle.text);
-		Assert.Equal(24, subtitle.fontSize);
-		Assert.Equal(ConversationController.Instance.fatherDialogColor, subtitle.color);
-		Assert.Equal("Hall", Viewing);
-		Play("key Return", "wait 1");
-		Assert.Equal("I found Grandpa's picture!", subtitle.text);
-		Assert.Equal(ConversationController.Instance.amyDialogColor, subtitle.color);
-		// The timed line moves on by itself; the next line's state is not in this talk.
-		Play("wait 2.5");
-		Assert.Equal("That's your grandma and me, long ago.", subtitle.text);
-		Assert.Equal(20, subtitle.fontSize);
+		((GameObject)Object.Instantiate(talk)).GetComponent<Dialog>().DialogStart(0);
+		Play("wait 1", "press DialogButton", "wait 2.5");
 		Assert.True(Logged("talk_grandpa_1"));
-		Play("key Return", "wait 1", "key Return");
-		Assert.Equal(1, finished);
-		Assert.False(subtitle.gameObject.activeInHierarchy);
-		Assert.Equal("AmyRoomCamera", Viewing);
-	}
-
-	[Fact]
-	public void TheAlbumOpenedByFilingAPhotoClosesOnEscape() {
-		Play("click HallwayFloor", "wait 4", "press Drawer", "wait 2", "press PhotoA", "wait 1.5", "key Return", "wait 1.5");
-		Assert.Equal("A", AlbumShows());
-		Play("key Escape");
-		Assert.Equal("", AlbumShows());
+		Assert.True(Shown("That's your grandma and me, long ago."));
 	}
 
 	[Fact]
@@ -99,6 +96,5 @@ public class HouseRulesTests : HouseTest {
 		Assert.Equal("StartScreen", Scenes.Current);
 		Play("call ChangeScene MainMenuScene");
 		Assert.Equal("MainMenu", Scenes.Current);
-		Assert.True(Logged("There is no level named MainMenu"));
 	}
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 using Xunit;
 using States = GameController.GameStates;
 
@@ -30,6 +31,7 @@ public class JobTests : HouseTest {
 		Assert.True(Prompted("ccg_character_GrandPa"));
 		Play("click HallwayFloor", "wait 4");
 		Near(new Vector3(5.5f, 0, 0), Amy, 0.2f);
+		Near(new Vector3(Amy.x, 3, Amy.z), Thing("AmyLight").transform.position);
 		Assert.Equal("HallwayCamera", Viewing);
 		Assert.True(Thing("GrandPaRoomArt").activeSelf);
 		Assert.False(Thing("BathroomArt").activeSelf);
@@ -75,6 +77,8 @@ public class JobTests : HouseTest {
 		Near(Thing("DoorRoomSide").transform.position, Amy);
 		Assert.Equal("ParentsRoomCamera", Viewing);
 		Assert.Equal(1, Played("Door_Close"));
+		// The open clip's own event plays the door's sound once more.
+		Assert.Equal(2, Played("Door_Open"));
 		Play("press ParentsDoorBack", "wait 2");
 		Near(Thing("DoorHallSide").transform.position, Amy);
 		Assert.Equal("HallwayCamera", Viewing);
@@ -91,6 +95,7 @@ public class JobTests : HouseTest {
 		Near(camera.position + camera.forward * 1.5f, teddy.position);
 		Assert.True(Shown("Teddy bear"));
 		Assert.True(Prompted("TeddyTag"));
+		Assert.Same(teddy, Camera.main.GetComponent<DepthOfFieldDeprecated>().objectFocus);
 		Quaternion held = teddy.rotation;
 		Play("click Teddy", "drag 40 0");
 		Assert.True(Quaternion.Dot(held, teddy.rotation) < 0.999f);
@@ -107,7 +112,8 @@ public class JobTests : HouseTest {
 		Assert.Equal(1, Played("Store_Inventory"));
 		Assert.False(teddy.gameObject.activeInHierarchy);
 		Assert.False(Shown("Keep it"));
-		Assert.All(Commands.All<SpriteController>(), prompt => Assert.True(prompt.linkedObjectTransform != null));
+		Assert.False(Prompted("Teddy"));
+		Assert.True(Prompted("Drawer"));
 	}
 
 	[Fact]
@@ -126,16 +132,19 @@ public class JobTests : HouseTest {
 	public void Job07_AFiledPhotoIsInTheAlbumThatAOpensAndEscapeOrReturnCloses() {
 		Play("click HallwayFloor", "wait 4", "press Drawer", "wait 2", "press PhotoA", "wait 1.5", "key Return", "wait 1.5");
 		Assert.Equal("A", AlbumShows());
-		Play("key Return");
+		Play("key Escape");
 		Assert.Equal("", AlbumShows());
 		Play("key A");
 		Assert.Equal("A", AlbumShows());
-		Play("key Escape");
-		Assert.Equal("", AlbumShows());
-		Play("key A", "key Return");
+		// A photo's slot shows it large until the large photo is pressed.
+		Play("press PhotoA");
+		Assert.True(Thing("PhotoALarge").activeInHierarchy);
+		Play("press PhotoALarge");
+		Assert.False(Thing("PhotoALarge").activeInHierarchy);
+		Play("key Return");
 		Assert.Equal("", AlbumShows());
 		Assert.True(Shown("Album"));
-		Assert.Equal(3, Played("Album_Open"));
+		Assert.Equal(2, Played("Album_Open"));
 		Assert.Equal(1, Played("Album_Stick"));
 	}
 
@@ -290,7 +299,6 @@ public class JobTests : HouseTest {
 		Assert.Equal(1, Played("Interaction"));
 		Play("press Chair");
 		Color ghost = GameObject.FindGameObjectWithTag("Position").GetComponentInChildren<Renderer>().material.color;
-		Assert.Equal(0.5f, ghost.a);
-		Assert.Equal(1f, ghost.b);
+		Assert.Equal(new Color(0, 0, 1, 0.5f), ghost);
 	}
 }
