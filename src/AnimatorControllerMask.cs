@@ -107,7 +107,7 @@ public class AnimatorControllerMask : MonoBehaviour
     /// </summary>
     public void SetEmotions()
     {
-        Emotion emotion = emotions.Find (x => x.name.Equals (_animator.GetCurrentAnimatorStateInfo(_animator.GetLayerIndex("Emotions"))));
+        Emotion emotion = emotions.Find (x => _animator.GetCurrentAnimatorStateInfo(_animator.GetLayerIndex("Emotions")).IsName (x.name));
         if (emotion != null) {
             SkinnedMeshRenderer[] renderers = this.gameObject.GetComponentsInChildren<SkinnedMeshRenderer> ();
             foreach (SkinnedMeshRenderer renderer in renderers) {

@@ -107,6 +107,10 @@ public class CinematicZone : GameElement {
 	public void ConversationEnd() {
 		// Unsubscribed here because HideBars subscribes this handler on every cinematic.
 		BlackBars.Instance.OnAnimationHidingFinish -= ConversationEnd;
+		// Only the zone whose cinematic is playing ends it, and only once.
+		if (_currentDialog == null) {
+			return;
+		}
 
 		// Stays locked after playing; only a new behavior or a completed dependency unlocks it
 		// again.

@@ -294,6 +294,8 @@ public class Dialog : MonoBehaviour
     /// </summary>
     public void DialogForcedFinish()
     {
+        // As on a press, the line's timer and the characters' follow loops stop here.
+        StopAllCoroutines ();
         _currentDialog = null;
         _localizedAttributes = null;
 
@@ -328,7 +330,9 @@ public class Dialog : MonoBehaviour
         if (_currentDialog == null) {
             if (style == 0) {
                 DialogPanelController.Deactivate ();
-                _dialogButton.gameObject.SetActive (false);
+                if (_dialogButton != null) {
+                    _dialogButton.gameObject.SetActive (false);
+                }
             } else {
                 SubtitlesController.Instance.goToNextLine -= DialogButtonPressEvent;
                 SubtitlesController.Instance.Deactivate ();
@@ -367,8 +371,8 @@ public class Dialog : MonoBehaviour
                     }
                 }
 
-                // The index can be -1 when the state name is unknown; it is only used below, where
-                // a position animation is present.
+                // The index can be -1 when the state name is unknown; the position animations below
+                // are then skipped.
                 int index = stateNames.IndexOf (_currentDialog.Attributes.GetNamedItem ("state").InnerXml);
 
                 SetActorsPosition ();
@@ -396,7 +400,7 @@ public class Dialog : MonoBehaviour
                 // Each position animation plays on the Animation above the state's marker, and a
                 // coroutine then keeps the character glued to that moving marker until the next
                 // press.
-                if (_currentDialog.Attributes.GetNamedItem ("position_father_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_father_animation").InnerXml.Equals (string.Empty)) {
+                if (index >= 0 && _currentDialog.Attributes.GetNamedItem ("position_father_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_father_animation").InnerXml.Equals (string.Empty)) {
                     Animation animation = _states [index].fatherPosition.gameObject.GetComponentInParent<Animation>();
                     try
 				    	{
@@ -408,7 +412,7 @@ public class Dialog : MonoBehaviour
 					    }
 				}
 
-                if (_currentDialog.Attributes.GetNamedItem ("position_mother_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_mother_animation").InnerXml.Equals (string.Empty)) {
+                if (index >= 0 && _currentDialog.Attributes.GetNamedItem ("position_mother_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_mother_animation").InnerXml.Equals (string.Empty)) {
                     Animation animation = _states [index].motherPosition.gameObject.GetComponentInParent<Animation>();
                     try
 				    	{
@@ -420,7 +424,7 @@ public class Dialog : MonoBehaviour
 					    }
 				}
 
-                if (_currentDialog.Attributes.GetNamedItem ("position_grandpa_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_grandpa_animation").InnerXml.Equals (string.Empty)) {
+                if (index >= 0 && _currentDialog.Attributes.GetNamedItem ("position_grandpa_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_grandpa_animation").InnerXml.Equals (string.Empty)) {
                     Animation animation = _states [index].grandpaPosition.gameObject.GetComponentInParent<Animation>();
                     try
 				    	{
@@ -432,7 +436,7 @@ public class Dialog : MonoBehaviour
 					    }
 				}
 
-                if (_currentDialog.Attributes.GetNamedItem ("position_amy_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_amy_animation").InnerXml.Equals (string.Empty)) {
+                if (index >= 0 && _currentDialog.Attributes.GetNamedItem ("position_amy_animation") != null && !_currentDialog.Attributes.GetNamedItem ("position_amy_animation").InnerXml.Equals (string.Empty)) {
                     Animation animation = _states [index].amyPosition.gameObject.GetComponentInParent<Animation>();
                     try
 				    	{
@@ -474,10 +478,9 @@ public class Dialog : MonoBehaviour
                 try
 			    	{
 				    	// A missing or unparsable skip or time attribute lands in the catch and
-				    	// leaves the line manual, with the next button enabled.
+				    	// leaves the line manual, with the next button enabled; so does a skip of
+				    	// true.
 				    	bool autoSkip = bool.Parse (_currentDialog.Attributes.GetNamedItem ("skip").InnerXml);
-					    // When skip parses as true, neither branch runs, so _usingTime and the
-					    // button keep the values from the previous line.
 					    if (!autoSkip)
 				    	{
 					    	float timeActive = float.Parse (_currentDialog.Attributes.GetNamedItem ("time").InnerXml);
@@ -491,6 +494,9 @@ public class Dialog : MonoBehaviour
 							    _usingTime = false;
 							    SubtitlesController.Instance.nextButton.interactable = true;
 						    }
+					    } else {
+						    _usingTime = false;
+						    SubtitlesController.Instance.nextButton.interactable = true;
 					    }
 
 				    } catch {
@@ -498,9 +504,9 @@ public class Dialog : MonoBehaviour
 					    SubtitlesController.Instance.nextButton.interactable = true;
 				    }
 
-                // Advances before the next press; after the last line this becomes null and the
-                // next call ends the conversation.
-                _currentDialog = _currentDialog.NextSibling;
+                // Advances to the next <dialog>, past any comment, before the next press; after the
+                // last line this becomes null and the next call ends the conversation.
+                _currentDialog = _currentDialog.SelectSingleNode ("following-sibling::dialog");
             }
         }
     }

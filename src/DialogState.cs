@@ -64,13 +64,12 @@ public class DialogState : MonoBehaviour
             cameraPosition.GetComponentInChildren<Camera> ().enabled = true;
         }
 
-        // The references are taken once and point to the live character transforms themselves, not
-        // to copies of where they stood.
+        // Where the characters stood is copied once, before the first state moves them.
         if (_amyOriginalPosition == null) {
-            _amyOriginalPosition = GameObject.Find ("Player").transform;
-            _fatherOriginalPosition = GameObject.Find ("ccg_character_father").transform;
-            _motherOriginalPosition = GameObject.Find ("ccg_character_mother").transform;
-            _grandpaOriginalPosition = GameObject.Find ("ccg_character_GrandPa").transform;
+            _amyOriginalPosition = CopyOf (GameObject.Find ("Player").transform);
+            _fatherOriginalPosition = CopyOf (GameObject.Find ("ccg_character_father").transform);
+            _motherOriginalPosition = CopyOf (GameObject.Find ("ccg_character_mother").transform);
+            _grandpaOriginalPosition = CopyOf (GameObject.Find ("ccg_character_GrandPa").transform);
         }
 
         if (amyPosition != null) {
@@ -126,5 +125,16 @@ public class DialogState : MonoBehaviour
             GameObject.Find ("ccg_character_GrandPa").transform.position = _grandpaOriginalPosition.position;
             GameObject.Find ("ccg_character_GrandPa").transform.rotation = _grandpaOriginalPosition.rotation;
         }
+    }
+
+    /// <summary>
+    /// A transform of its own that keeps where the given one stands now.
+    /// </summary>
+    private static Transform CopyOf(Transform live)
+    {
+        Transform copy = new GameObject (live.name + "OriginalPosition").transform;
+        copy.position = live.position;
+        copy.rotation = live.rotation;
+        return copy;
     }
 }

@@ -120,9 +120,9 @@ public class HintController : MonoBehaviour
 					// The int overload of Random.Range excludes the maximum, so the index is
 					// always a valid position.
 					int index = UnityEngine.Random.Range (0, hintList2.Count);
-					// Reads the line for the current character, which may differ from the
-					// character that was checked when filtering.
-					str = hintList2.ToArray () [index].getHint (this._currentCharacter);
+					// Reads the line of the character that was checked when filtering: a person's
+					// own, or else Amy's.
+					str = hintList2.ToArray () [index].getHint (caller.GetType ().Equals (typeof(Person)) ? this._currentCharacter : GameController.Characters.Amy);
 					this._question = hintList2.ToArray () [index].getQuestion ();
 				}
 			}

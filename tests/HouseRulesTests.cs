@@ -32,6 +32,9 @@ public class HouseRulesTests : HouseTest {
 		Assert.Equal(new[] { "", "Push that old chair under it, little one." }, Ask(Characters.GrandPa, "ccg_character_GrandPa"));
 		Assert.Equal(new[] { "Humm...", "" }, Ask(Characters.Mother, "ccg_character_mother"));
 		Assert.Equal("Humm...", Ask(Characters.Amy, "Drawer")[0]);
+		// Asked of an object, a hint without a line of the family member's own gives Amy's.
+		HintController.Instance.hints.RemoveAll(hint => hint.HintFather != "");
+		Assert.Equal(new[] { "", "It's too high. I can't reach it." }, Ask(Characters.Father, "Picture"));
 		Thing("Picture").GetComponent<ObjectInteraction>().InteractionFinish();
 		Assert.Equal("Humm...", Ask(Characters.Father, "ccg_character_father")[0]);
 	}
@@ -68,6 +71,25 @@ public class HouseRulesTests : HouseTest {
 		Assert.Equal(1, finished);
 		Assert.False(subtitle.gameObject.activeInHierarchy);
 		Assert.Equal("HallwayCamera", Viewing);
+		// Finished by force on its timed line, the talk doesn't finish again when the time is up.
+		Play("call SubtitledTalk DialogStart 1", "key Return", "key Return", "call SubtitledTalk DialogForcedFinish", "wait 3");
+		Assert.Equal(2, finished);
+		// A state tried out puts Amy on its mark, and back where she stood once it is left.
+		Play("click HallwayFloor", "wait 3");
+		Vector3 stood = Amy;
+		Play("call Hall ActivateTest");
+		Near(new Vector3(3, 0, -3.2f), Amy);
+		Play("call Hall DeactivateTest");
+		Near(stood, Amy);
+	}
+
+	[Fact]
+	public void ALineThatSkipsTheTimeAfterATimedOneWaitsForReturn() {
+		GameObject talk = EngineHost.CreatePrefab("TimedThenSkipped");
+		talk.AddComponent<Dialog>().file = "TimedThenSkipped";
+		((GameObject)Object.Instantiate(talk)).GetComponent<Dialog>().DialogStart(1);
+		Play("wait 3", "key Return", "wait 2");
+		Assert.True(Shown("Can I keep this photo?"));
 	}
 
 	[Fact]
