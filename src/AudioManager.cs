@@ -71,6 +71,7 @@ public class AudioManager : MonoBehaviour
 	private int _currentSound;
 	private float _musicVolume = 0.281f;
 	private float _sfxVolume = 0.5f;
+	private bool _muted;
 	/// <summary>
 	/// Get the AudioManager instance.
 	/// </summary>
@@ -109,8 +110,11 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	void Awake ()
 	{
-		// Awake sets _instance directly, so a second manager in a later scene replaces the
-		// reference without being destroyed.
+		// A manager in a later scene gives way to the one kept from an earlier scene.
+		if (_instance != null && _instance != this) {
+			Destroy (this.gameObject);
+			return;
+		}
 		DontDestroyOnLoad (this.gameObject);
 		_instance = this;
 		if (_mainMenuMusic != null) {
@@ -153,7 +157,7 @@ public class AudioManager : MonoBehaviour
 							if (!_audioSources [i].isPlaying) {
 								_audioSources [i].loop = pLoop;
 								_audioSources [i].Play ();
-								_audioSources [i].volume = pVolume;
+								_audioSources [i].volume = EffectVolume (pVolume);
 							}
 							return;
 						}
@@ -161,7 +165,7 @@ public class AudioManager : MonoBehaviour
 				}
 			}
 			source.loop = pLoop;
-			source.volume = pVolume;
+			source.volume = EffectVolume (pVolume);
 			source.clip = _audioClips [(int)pTrack];
 			//This is to avoid that the sound is played when it was previously paused
 			if (pLoop) {
@@ -219,7 +223,7 @@ public class AudioManager : MonoBehaviour
 										if (!_audioSources [j].isPlaying) {
 											_audioSources [j].loop = pLoop;
 											_audioSources [j].Play ();
-											_audioSources [j].volume = pVolume;
+											_audioSources [j].volume = EffectVolume (pVolume);
 										}
 										return;
 									}
@@ -227,7 +231,7 @@ public class AudioManager : MonoBehaviour
 							}
 						}
 						source.loop = pLoop;
-						source.volume = pVolume;
+						source.volume = EffectVolume (pVolume);
 						source.clip = _audioClips [i];
 						//This is to avoid that the sound is played when it was previously paused
 						if (pLoop) {
@@ -299,6 +303,7 @@ public class AudioManager : MonoBehaviour
 	public void Mute (bool pMute)
 	{
 		//if mute I set the volume of all the audiosources to 0 if not I reset the volumes of the sfx and the music to the one they where assigned.
+		_muted = pMute;
 		if (pMute) {
 			for (int i = 0; i != _audioSources.Count; i++) {
 				_audioSources [i].volume = 0;
@@ -311,6 +316,14 @@ public class AudioManager : MonoBehaviour
 			SetSFXVolume (_sfxVolume);
 			SetMusicVolume (_musicVolume);
 		}
+	}
+
+	/// <summary>
+	/// The volume an effect plays at: none while muted, and never above the SFX volume set.
+	/// </summary>
+	private float EffectVolume (float pVolume)
+	{
+		return _muted ? 0f : Mathf.Clamp (pVolume, 0f, _sfxVolume);
 	}
 
 	/// <summary>
@@ -339,7 +352,7 @@ public class AudioManager : MonoBehaviour
 	public void StartMainMusic (float pVolume = 1)
 	{
 		_musicPlayer.clip = _mainMenuMusic;
-		_musicPlayer.volume = 0.03f;
+		_musicPlayer.volume = pVolume;
 		PlayMusic ();
 	}
 

@@ -80,7 +80,9 @@ public class CameraTriggerZone : GameElement {
             {
                 _active = true;
                 // Announce before subscribing so the previously active zone deactivates, but this
-                // zone does not receive its own announcement.
+                // zone does not receive its own announcement, even when a door animation cleared
+                // _active while it was still subscribed.
+                OnNewZoneEnter -= EnteredNewZone;
                 if (OnNewZoneEnter != null)
                 {
                     OnNewZoneEnter();
@@ -249,6 +251,8 @@ public class CameraTriggerZone : GameElement {
     void CinematicStartListener()
     {
 
+        // Cleared as in DeactivateZone, so the children come back once the cinematic ends.
+        _childActivated = false;
         DeactivateChildren();
         _inAnimation = true;
     }

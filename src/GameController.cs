@@ -59,6 +59,14 @@ public class GameController : MonoBehaviour
 		EndGame += EndGameHandler;
 	}
 
+	void OnDestroy ()
+	{
+		// The static events outlive the scene, so a reloaded controller doesn't add a second
+		// handler.
+		Quest.OnQuestComplete -= this.UpdateGameState;
+		EndGame -= EndGameHandler;
+	}
+
 	void Start ()
 	{
 		// On first launch it stores Introduction, so the key always exists afterwards.

@@ -300,10 +300,8 @@ public class ObjectInteraction : GameElement {
     public virtual void Deactivate() {
         if(_spriteGameObject != null && _spriteGameObject.activeInHierarchy) {
             _spriteGameObject.SetActive(false);
-            // _needsToBeVisible is cleared only when the sprite was showing. If the sprite was
-            // already inactive, the flag keeps its value.
-            _needsToBeVisible = false;
         }
+        _needsToBeVisible = false;
 
         tag = "Untagged";
 
@@ -350,9 +348,9 @@ public class ObjectInteraction : GameElement {
             }
             if(ClickManager.Instance != null) {
                 if(requiresBeingClose) {
-                    // Assumes playerInteractionPosition is set whenever requiresBeingClose is
-                    // true.
-                    ClickManager.Instance.SetInteractionTarget(_parentInteractionScript, playerInteractionPosition.transform);
+                    // As on a click, a missing stand position falls back to the object's own
+                    // transform.
+                    ClickManager.Instance.SetInteractionTarget(_parentInteractionScript, playerInteractionPosition != null ? playerInteractionPosition : transform);
                 } else {
                     ClickManager.Instance.SetInteractionTarget(_parentInteractionScript);
                 }

@@ -31,9 +31,11 @@ public class ObservableSection : MonoBehaviour {
 
     public void Activate() {
         gameObject.SetActive(true);
-        // A new sprite is made on every call. Any earlier sprite is not destroyed here.
-        _sprite = Instantiate(Resources.Load("InteractionSprite"), Camera.main.WorldToScreenPoint(transform.position), Quaternion.identity) as GameObject;
-        _sprite.transform.SetParent(CanvasScript.SceneCanvas.transform);
+        // The sprite is made on the first call and reused by later ones.
+        if(_sprite == null) {
+            _sprite = Instantiate(Resources.Load("InteractionSprite"), Camera.main.WorldToScreenPoint(transform.position), Quaternion.identity) as GameObject;
+            _sprite.transform.SetParent(CanvasScript.SceneCanvas.transform);
+        }
         _sprite.SetActive(false);
 
         if(_spriteManager == null) {

@@ -43,6 +43,11 @@ public class PhotoAlbumController : MonoBehaviour
 		KeyboardInteractionHandler.Instance.SetKeyBinding (KeyCode.A, OpenAlbum);
 	}
 
+	void OnDestroy () {
+		// The static event outlives the scene, so a destroyed album must not stay subscribed.
+		PickUpObjectInteraction.OnStorePhoto -= EnablePhoto;
+	}
+
 	void EnablePhoto(PhotoTypes photo){
 		// Key value 1 means collected but not yet shown. PhotoImage changes it to 2 after playing
 		// the stick sound once.

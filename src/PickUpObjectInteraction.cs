@@ -313,6 +313,10 @@ public class PickUpObjectInteraction : ObjectInteraction
 		for (int i = 0; i < _observableSections.Count; i++) {
 			_observableSections [i].Deactivate ();
 		}
+		if (_depthOfFieldScript != null) {
+			_depthOfFieldScript.enabled = false;
+			_depthOfFieldScript.objectFocus = null;
+		}
 		Destroy (_spriteGameObject);
 		this.gameObject.SetActive (false);
 		readyToDelete = true;

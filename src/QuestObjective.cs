@@ -75,7 +75,7 @@ public class QuestObjective : MonoBehaviour
 
 		if (type == ObjectiveType.Interact) {
 			//The script to be used is ObjectInteraction
-			_interactionObjective = (ObjectInteraction)actionObject;
+			_interactionObjective = actionObject as ObjectInteraction;
 			if (_interactionObjective != null) {
 				_interactionObjective.OnInteractionFinish += CompleteObjectiveEvent;
 			}
@@ -84,7 +84,7 @@ public class QuestObjective : MonoBehaviour
 			}
 		} else if (type == ObjectiveType.Collect) {
 			//The script to be used is PickUpObjectInteraction
-			_collectObjective = (PickUpObjectInteraction)actionObject;
+			_collectObjective = actionObject as PickUpObjectInteraction;
 			if (_collectObjective != null) {
 				_collectObjective.OnStoreItem += CompleteObjectiveEvent;
 			}
@@ -93,7 +93,7 @@ public class QuestObjective : MonoBehaviour
 			}
 		} else if (type == ObjectiveType.EnterCinematicZone) {
 			//The script to be used is CinematicZone
-			_zoneObjective = (CinematicZone)actionObject;
+			_zoneObjective = actionObject as CinematicZone;
 			if (_zoneObjective != null) {
 				_zoneObjective.CinematicFinish+=CompleteObjectiveEvent;
 			}

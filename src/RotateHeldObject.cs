@@ -27,9 +27,8 @@ public class RotateHeldObject : MonoBehaviour
 	{
 		if (_isRotating)
 		{
-			// A new press restarts the drag, so two RotateObject coroutines can run at the same
-			// time.
-			if (BasicInteractionInput.FirstInteraction())
+			// A new press restarts the drag only when no RotateObject coroutine is still running it.
+			if (BasicInteractionInput.FirstInteraction() && !_clickDownHeld)
 			{
 				_clickDownHeld = true;
 				if (_objectToRotate != null)
@@ -84,8 +83,12 @@ public class RotateHeldObject : MonoBehaviour
 		_objectToRotate = target;
 		_mainCameraTransform = Camera.main.transform;
 		_isRotating = true;
-		_clickDownHeld = true;
-		StartCoroutine(RotateObject(_objectToRotate));
+		// A click on the held object while a drag still runs keeps that drag's coroutine.
+		if (!_clickDownHeld)
+		{
+			_clickDownHeld = true;
+			StartCoroutine(RotateObject(_objectToRotate));
+		}
 	}
 	
 	public IEnumerator StopRotating()

@@ -97,8 +97,9 @@ public class JobTests : HouseTest {
 		Assert.True(Prompted("TeddyTag"));
 		Assert.Same(teddy, Camera.main.GetComponent<DepthOfFieldDeprecated>().objectFocus);
 		Quaternion held = teddy.rotation;
+		// Dragged 40 pixels, it turns by 4 degrees, once.
 		Play("click Teddy", "drag 40 0");
-		Assert.True(Quaternion.Dot(held, teddy.rotation) < 0.999f);
+		Assert.Equal(4, 2 * System.Math.Acos(Quaternion.Dot(held, teddy.rotation)) * 180 / System.Math.PI, 0);
 		Play("key Escape", "wait 1.5");
 		Near(new Vector3(4, 0.3f, -1.2f), teddy.position);
 		Near(Vector3.one, teddy.localScale);
@@ -108,7 +109,12 @@ public class JobTests : HouseTest {
 		Play("key Return", "press Teddy", "wait 0.3", "key Escape", "wait 2");
 		Assert.Equal(0, Played("Store_Inventory"));
 		Assert.False(Prompted("TeddyTag"));
-		Play("press Teddy", "wait 1.5", "press PickupButton", "wait 1");
+		// Lifted again, its section is prompted by the one prompt it had; stored, the view is sharp.
+		Play("press Teddy", "wait 1.5");
+		Assert.True(Prompted("TeddyTag"));
+		Assert.Single(EngineHost.SceneObjects, go => go.name == "InteractionSprite(Clone)" && go.transform.parent == CanvasScript.SceneCanvas.transform && go.GetComponent<SpriteController>().linkedObjectTransform == Thing("TeddyTag").transform);
+		Play("press PickupButton", "wait 1");
+		Assert.False(Camera.main.GetComponent<DepthOfFieldDeprecated>().enabled);
 		Assert.Equal(1, Played("Store_Inventory"));
 		Assert.False(teddy.gameObject.activeInHierarchy);
 		Assert.False(Shown("Keep it"));
@@ -198,7 +204,8 @@ public class JobTests : HouseTest {
 		Play("click HallwayFloor", "wait 4", "press BathroomDoor", "key Escape");
 		Assert.Equal(1, Played("Door_Locked"));
 		AudioSource[] effects = Thing("AudioManager").GetComponents<AudioSource>();
-		Play("call AudioManager Mute true");
+		Assert.Equal(0.3f, effects[(int)AudioManager.AudioTracks.Door_Locked].volume);
+		Play("call AudioManager Mute true", "press BathroomDoor", "key Escape");
 		Assert.Equal(0f, music.volume);
 		Assert.All(effects, effect => Assert.Equal(0f, effect.volume));
 		// Unmuting restores the volumes set, not those of the last effects played.
@@ -258,6 +265,7 @@ public class JobTests : HouseTest {
 		Assert.Equal("StartScreen", Scenes.Current);
 		Play("press StartButton");
 		Assert.Equal("House", Scenes.Current);
+		Assert.Single(Commands.All<AudioManager>());
 	}
 
 	[Fact]
