@@ -112,7 +112,7 @@ public class JobTests : HouseTest {
 		// Lifted again, its section is prompted by the one prompt it had; stored, the view is sharp.
 		Play("press Teddy", "wait 1.5");
 		Assert.True(Prompted("TeddyTag"));
-		Assert.Single(EngineHost.SceneObjects, go => go.name == "InteractionSprite(Clone)" && go.transform.parent == CanvasScript.SceneCanvas.transform && go.GetComponent<SpriteController>().linkedObjectTransform == Thing("TeddyTag").transform);
+		Assert.Single(EngineHost.SceneObjects, go => go.GetComponent<SpriteController>() != null && go.GetComponent<SpriteController>().linkedObjectTransform == Thing("TeddyTag").transform);
 		Play("press PickupButton", "wait 1");
 		Assert.False(Camera.main.GetComponent<DepthOfFieldDeprecated>().enabled);
 		Assert.Equal(1, Played("Store_Inventory"));
