@@ -60,7 +60,7 @@ public class CinematicZone : GameElement {
 		// Only the first dialog instance is wired; ConversationEnd clears it so the next cinematic
 		// wires its own.
 		if(_currentDialog == null) {
-			_currentDialog = _dialogObject.GetComponent("Dialog") as Dialog;
+			_currentDialog = _dialogObject.GetComponent<Dialog>();
 			_currentDialog.DialogForcedStart();
 			_currentDialog.OnDialogFinish += HideBars;
 		}

@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour
 	void OnValidate ()
 	{
 		// Runs in the editor and collects every object tagged "Quest" in the open scene.
-		QuestInGame = new List<GameObject> ((IEnumerable<GameObject>)GameObject.FindGameObjectsWithTag ("Quest"));
+		QuestInGame = new List<GameObject> (GameObject.FindGameObjectsWithTag ("Quest"));
 	}
 
 	void Awake ()

@@ -14,12 +14,12 @@ public class GameElement : MonoBehaviour
 	{
 		// Subscribes in Awake so that GameController's first broadcast in Start reaches this
 		// object.
-		GameController.ChangeGameState += new GameController.ChangeGameStateDelegate (this.UpdateState);
+		GameController.ChangeGameState += this.UpdateState;
 	}
 
 	protected virtual void OnDestroy ()
 	{
-		GameController.ChangeGameState -= new GameController.ChangeGameStateDelegate (this.UpdateState);
+		GameController.ChangeGameState -= this.UpdateState;
 	}
 
 	/// <summary>
@@ -29,9 +29,9 @@ public class GameElement : MonoBehaviour
 	public virtual void UpdateState (GameController.GameStates newState)
 	{
 		currentState = newState;
-		List<GameStateBehavior> scripts = new List<GameStateBehavior> ((IEnumerable<GameStateBehavior>)gameObject.GetComponents<GameStateBehavior> ());
+		List<GameStateBehavior> scripts = new List<GameStateBehavior> (gameObject.GetComponents<GameStateBehavior> ());
 		if (scripts.Count > 0) {
-			currentBehavior = scripts.Find ((System.Predicate<GameStateBehavior>)(x => x.gameState.Equals ((object)currentState) && x.objectiveNeeded == null));
+			currentBehavior = scripts.Find (x => x.gameState.Equals (currentState) && x.objectiveNeeded == null);
 		}
 	}
 
@@ -41,9 +41,9 @@ public class GameElement : MonoBehaviour
 	/// </summary>
 	public virtual void DependencyCompleted (QuestObjective objectiveCompleted)
 	{
-		List<GameStateBehavior> scripts = new List<GameStateBehavior> ((IEnumerable<GameStateBehavior>)this.gameObject.GetComponents<GameStateBehavior> ());
+		List<GameStateBehavior> scripts = new List<GameStateBehavior> (this.gameObject.GetComponents<GameStateBehavior> ());
 		if (scripts != null) {
-			this.currentBehavior = scripts.Find ((System.Predicate<GameStateBehavior>)(x => x.gameState.Equals ((object)this.currentState) && (UnityEngine.Object)x.objectiveNeeded == (UnityEngine.Object)objectiveCompleted));
+			this.currentBehavior = scripts.Find (x => x.gameState.Equals (this.currentState) && x.objectiveNeeded == objectiveCompleted);
 		}
 	}
 }

@@ -15,7 +15,7 @@ public class GetLocalizedTextForUiElement : MonoBehaviour {
 		if (tempAttributes.GetNamedItem ("font_size") != null)
 			text.fontSize = int.Parse (tempAttributes.GetNamedItem ("font_size").InnerXml);
 		// Subscribing after the first fill lets later language changes rewrite this same label.
-		LocalizationManager.Instance.LanguageChanged += new LocalizationManager.LanguageChangedDelegate (updateText);
+		LocalizationManager.Instance.LanguageChanged += updateText;
 	}
 
 	public void updateText(){

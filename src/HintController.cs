@@ -33,7 +33,7 @@ public class HintController : MonoBehaviour
 		HintController._instance = this;
 		this.active = false;
 		// Replaces any hint list set in the inspector with the Hint components on this object.
-		this.hints = new List<Hint> ((IEnumerable<Hint>)this.gameObject.GetComponents<Hint> ());
+		this.hints = new List<Hint> (this.gameObject.GetComponents<Hint> ());
 	}
 
 	public void ShowHint (GameController.Characters character, ObjectInteraction caller)
@@ -42,8 +42,8 @@ public class HintController : MonoBehaviour
 		if (this._currentCharacter == GameController.Characters.Amy) {
 			// Only Amy's hint can be closed from the keyboard; other characters' hints close
 			// another way.
-			KeyboardInteractionHandler.Instance.SetKeyBinding (KeyCode.Escape, new Action (this.HideHint));
-			KeyboardInteractionHandler.Instance.SetKeyBinding (KeyCode.Return, new Action (this.HideHint));
+			KeyboardInteractionHandler.Instance.SetKeyBinding (KeyCode.Escape, this.HideHint);
+			KeyboardInteractionHandler.Instance.SetKeyBinding (KeyCode.Return, this.HideHint);
 		}
 		this.active = true;
 		string hint = this.ReturnHint (caller);
@@ -66,8 +66,8 @@ public class HintController : MonoBehaviour
 	public void HideHint ()
 	{
 		if (this._currentCharacter == GameController.Characters.Amy) {
-			KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Escape, new Action (this.HideHint));
-			KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Return, new Action (this.HideHint));
+			KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Escape, this.HideHint);
+			KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Return, this.HideHint);
 		}
 		this.active = false;
 		DialogPanelController.Deactivate ();
@@ -80,7 +80,7 @@ public class HintController : MonoBehaviour
 		string str = this.genericHint;
 		if (this.hints.Count > 0) {
 			// Keeps only hints whose objective is ready to be completed and whose quest is active.
-			List<Hint> hintList1 = this.hints.FindAll ((Predicate<Hint>)(x => {
+			List<Hint> hintList1 = this.hints.FindAll (x => {
 				if (x.relatedObjective != null &&
 				   x.relatedObjective.readyToBeCompleted) {
 					bool isActive = true;
@@ -88,14 +88,14 @@ public class HintController : MonoBehaviour
 				} else {
 					return false;
 				}
-			}));
+			});
 			if (hintList1 != null) {
 				List<Hint> hintList2 = new List<Hint> ();
 				foreach (Hint hint in hintList1) {
 					// Compares exact types, so a subclass of Person takes the object branches
 					// below.
 					if (caller.GetType ().Equals (typeof(Person))) {
-						Person person = (Person)(ObjectInteraction)caller;
+						Person person = (Person)caller;
 						if (person.character.Equals (GameController.Characters.Father) && !hint.HintFather.Equals (string.Empty)) {
 							hintList2.Add (hint);
 						} else if (person.character.Equals (GameController.Characters.GrandPa) && !hint.HintGrandpa.Equals (string.Empty)) {
@@ -110,7 +110,7 @@ public class HintController : MonoBehaviour
 						//el item al que le asigne entonces el if de adentro me salta y entra el de null
 						if (!hint.HintAmy.Equals (string.Empty))
 							hintList2.Add (hint);
-					} else if (hint.applicableObject.Equals ((object)caller) && !hint.HintAmy.Equals (string.Empty)) {
+					} else if (hint.applicableObject.Equals (caller) && !hint.HintAmy.Equals (string.Empty)) {
 						//caso muestra-siempre-- si me esta mostrando como su caracter si me sale si esta null entonces no le asignaron un caracter a ese hint
 						//entonces me sale amy
 						hintList2.Add (hint);

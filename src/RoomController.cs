@@ -39,12 +39,12 @@ public class RoomController : MonoBehaviour
 
 	private void OnEnable ()
 	{
-		CameraTriggerZone.HideOtherObjects += new CameraTriggerZone.HideOtherObjectsDelegate (this.HideRooms);
+		CameraTriggerZone.HideOtherObjects += this.HideRooms;
 	}
 
 	private void OnDisable ()
 	{
-		CameraTriggerZone.HideOtherObjects -= new CameraTriggerZone.HideOtherObjectsDelegate (this.HideRooms);
+		CameraTriggerZone.HideOtherObjects -= this.HideRooms;
 	}
 
 	/// <summary>

@@ -33,14 +33,14 @@ public class UnlockObjects : GameElement
 		base.UpdateState (newState);
 		// The lock flag is copied only when a behavior matches; otherwise the previous value
 		// stays.
-		if ((bool)this.currentBehavior)
+		if (this.currentBehavior != null)
 			this.locked = this.currentBehavior.locked;
 	}
 
 	public override void DependencyCompleted (QuestObjective objectiveCompleted)
 	{
 		base.DependencyCompleted (objectiveCompleted);
-		if ((bool)this.currentBehavior)
+		if (this.currentBehavior != null)
 			this.locked = this.currentBehavior.locked;
 	}
 }
