@@ -6,16 +6,13 @@ public class BasicInteractionInput : MonoBehaviour {
 	/// True only on the frame the left mouse button goes down.
 	/// </summary>
 	public static bool FirstInteraction(){
-		bool result = false;
-		result = Input.GetMouseButtonDown (0);
-		return result;
+		return Input.GetMouseButtonDown (0);
 	}
 
 	/// <summary>
 	/// Always false.
 	/// </summary>
 	public static bool SecondInteraction(){
-		bool result = false;
-		return result;
+		return false;
 	}
 }

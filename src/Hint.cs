@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Xml;
 
 /// <summary>
 /// One hint entry: a question and a line per family member, shown while its objective can be
@@ -34,8 +33,7 @@ public class Hint : MonoBehaviour
 		string text = "...";
 		switch (person) {
 		case GameController.Characters.Amy:
-			XmlNamedNodeMap localized = LocalizationManager.Instance.GetLocalizedText (HintAmy);
-			text = localized.GetNamedItem ("text").InnerXml;
+			text = LocalizationManager.Instance.GetLocalizedText (HintAmy).GetNamedItem ("text").InnerXml;
 			break;
 		case GameController.Characters.GrandPa:
 			text = LocalizationManager.Instance.GetLocalizedText (HintGrandpa).GetNamedItem ("text").InnerXml;

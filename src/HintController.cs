@@ -83,8 +83,7 @@ public class HintController : MonoBehaviour
 			List<Hint> hintList1 = this.hints.FindAll (x => {
 				if (x.relatedObjective != null &&
 				   x.relatedObjective.readyToBeCompleted) {
-					bool isActive = true;
-					return x.relatedObjective.quest.isActive == isActive;
+					return x.relatedObjective.quest.isActive;
 				} else {
 					return false;
 				}
@@ -122,8 +121,8 @@ public class HintController : MonoBehaviour
 					int index = UnityEngine.Random.Range (0, hintList2.Count);
 					// Reads the line of the character that was checked when filtering: a person's
 					// own, or else Amy's.
-					str = hintList2.ToArray () [index].getHint (caller.GetType ().Equals (typeof(Person)) ? this._currentCharacter : GameController.Characters.Amy);
-					this._question = hintList2.ToArray () [index].getQuestion ();
+					str = hintList2 [index].getHint (caller.GetType ().Equals (typeof(Person)) ? this._currentCharacter : GameController.Characters.Amy);
+					this._question = hintList2 [index].getQuestion ();
 				}
 			}
 		}

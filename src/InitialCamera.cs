@@ -6,8 +6,7 @@ public class InitialCamera : MonoBehaviour {
         // Makes Camera.main resolve to this camera before any zone switches cameras.
         this.gameObject.tag = "MainCamera";
         this.gameObject.SetActive(true);
-        Camera tempCam = this.gameObject.GetComponent<Camera>();
-            tempCam.enabled = true;
+        this.gameObject.GetComponent<Camera>().enabled = true;
     }
 
 	// Update is called once per frame
