@@ -390,11 +390,11 @@ public class AudioManager : MonoBehaviour
 		}
 	}
 
-	private void PlayRandomVOItem (List<AudioClip> _availableClips)
+	private void PlayRandomVOItem (List<AudioClip> availableClips)
 	{
 		// Cycles in order rather than at random; for example, with a counter of 5 and 3 clips,
 		// clip 2 plays. An empty list raises a divide by zero.
-		_voAudioSource.clip = _availableClips [_currentSound % _availableClips.Count];
+		_voAudioSource.clip = availableClips [_currentSound % availableClips.Count];
 		_currentSound++;
 		_voAudioSource.Play ();
 	}

@@ -77,10 +77,10 @@ public class HintController : MonoBehaviour
 
 	public string ReturnHint (ObjectInteraction caller)
 	{
-		string str = this.genericHint;
+		string text = this.genericHint;
 		if (this.hints.Count > 0) {
 			// Keeps only hints whose objective is ready to be completed and whose quest is active.
-			List<Hint> hintList1 = this.hints.FindAll (x => {
+			List<Hint> availableHints = this.hints.FindAll (x => {
 				if (x.relatedObjective != null &&
 				   x.relatedObjective.readyToBeCompleted) {
 					return x.relatedObjective.quest.isActive;
@@ -88,44 +88,44 @@ public class HintController : MonoBehaviour
 					return false;
 				}
 			});
-			if (hintList1 != null) {
-				List<Hint> hintList2 = new List<Hint> ();
-				foreach (Hint hint in hintList1) {
+			if (availableHints != null) {
+				List<Hint> matchingHints = new List<Hint> ();
+				foreach (Hint hint in availableHints) {
 					// Compares exact types, so a subclass of Person takes the object branches
 					// below.
 					if (caller.GetType ().Equals (typeof(Person))) {
 						Person person = (Person)caller;
 						if (person.character.Equals (GameController.Characters.Father) && !hint.HintFather.Equals (string.Empty)) {
-							hintList2.Add (hint);
+							matchingHints.Add (hint);
 						} else if (person.character.Equals (GameController.Characters.GrandPa) && !hint.HintGrandpa.Equals (string.Empty)) {
-							hintList2.Add (hint);
+							matchingHints.Add (hint);
 						} else if (person.character.Equals (GameController.Characters.Mother) && !hint.HintMother.Equals (string.Empty)) {
-							hintList2.Add (hint);
+							matchingHints.Add (hint);
 						} else if (person.character.Equals (GameController.Characters.Amy) && !hint.HintAmy.Equals (string.Empty)) {
-							hintList2.Add (hint);
+							matchingHints.Add (hint);
 						}
 					} else if (hint.applicableObject == null || this._currentCharacter != GameController.Characters.Amy) {
 						//similar a los anteriores si es NO/muestra al agregar item entonces no le asigno un caracter por eso muestra siempre como amy y si me sale null
 						//el item al que le asigne entonces el if de adentro me salta y entra el de null
 						if (!hint.HintAmy.Equals (string.Empty))
-							hintList2.Add (hint);
+							matchingHints.Add (hint);
 					} else if (hint.applicableObject.Equals (caller) && !hint.HintAmy.Equals (string.Empty)) {
 						//caso muestra-siempre-- si me esta mostrando como su caracter si me sale si esta null entonces no le asignaron un caracter a ese hint
 						//entonces me sale amy
-						hintList2.Add (hint);
+						matchingHints.Add (hint);
 					}
 				}
-				if (hintList2.Count > 0) {
+				if (matchingHints.Count > 0) {
 					// The int overload of Random.Range excludes the maximum, so the index is
 					// always a valid position.
-					int index = UnityEngine.Random.Range (0, hintList2.Count);
+					int index = UnityEngine.Random.Range (0, matchingHints.Count);
 					// Reads the line of the character that was checked when filtering: a person's
 					// own, or else Amy's.
-					str = hintList2 [index].getHint (caller.GetType ().Equals (typeof(Person)) ? this._currentCharacter : GameController.Characters.Amy);
-					this._question = hintList2 [index].getQuestion ();
+					text = matchingHints [index].getHint (caller.GetType ().Equals (typeof(Person)) ? this._currentCharacter : GameController.Characters.Amy);
+					this._question = matchingHints [index].getQuestion ();
 				}
 			}
 		}
-		return str;
+		return text;
 	}
 }

@@ -8,14 +8,14 @@ public class InteractableObjectPreviewController : MonoBehaviour {
 	public Button pickupButton;
 	public Text interactableName;
 	
-	public static InteractableObjectPreviewController Instace{
+	public static InteractableObjectPreviewController Instance{
 		get{
 			return _instance;
 		}
 	}
 	
 	/// <summary>
-	/// Set in Awake so that other scripts can already read Instace in their Start.
+	/// Set in Awake so that other scripts can already read Instance in their Start.
 	/// </summary>
 	private void Awake(){
 		_instance = this;

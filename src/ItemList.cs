@@ -40,18 +40,18 @@ public class ItemList : MonoBehaviour {
 	/// the last list to start.
 	/// </summary>
 	public static void NewItem(string itemName, Sprite icon) {
-		GameObject temp = Instantiate(itemPrefabStatic, Vector3.zero, Quaternion.identity) as GameObject;
-		temp.name = itemName;
+		GameObject item = Instantiate(itemPrefabStatic, Vector3.zero, Quaternion.identity) as GameObject;
+		item.name = itemName;
 		
-		Transform temp2 = temp.transform;
+		Transform itemTransform = item.transform;
 		
-		temp.GetComponent<Item>().setImageAndIcon(itemName, icon);
+		item.GetComponent<Item>().setImageAndIcon(itemName, icon);
 		
 		// SetParent keeps the world transform by default, so the local scale and position are
 		// reset afterwards.
-		temp2.SetParent(myTransform);
-		temp2.localScale = Vector3.one;
-		temp2.localPosition = Vector3.zero;
+		itemTransform.SetParent(myTransform);
+		itemTransform.localScale = Vector3.one;
+		itemTransform.localPosition = Vector3.zero;
 	}
 	
 }

@@ -12,7 +12,7 @@ public class MovableObject : ObjectInteraction {
 	private List<Quaternion> _possibleRotations;
 	public Color _ghostColor = Color.blue;
 	private List<Transform> _positionObjects;
-	private bool [] _possitionState;
+	private bool [] _positionState;
 	private Material _possiblePositionMaterial;
 	public Transform positions;
 	private bool _moving;
@@ -53,12 +53,12 @@ public class MovableObject : ObjectInteraction {
 
 		} 
 
-		_possitionState = new bool[_possiblePositions.Count];
-		for (int i=0; _possitionState.Length > i; i++){
-			_possitionState[i] = false;
+		_positionState = new bool[_possiblePositions.Count];
+		for (int i=0; _positionState.Length > i; i++){
+			_positionState[i] = false;
 		}
 		// Only the first state is set; nothing here updates the array after a move.
-		_possitionState[0] = true;
+		_positionState[0] = true;
 
 		_possiblePositionMaterial = new Material (Shader.Find ("Transparent/Diffuse"));
 		_possiblePositionMaterial.color = _ghostColor;
@@ -111,17 +111,17 @@ public class MovableObject : ObjectInteraction {
 				// treated as a setup error.
 				throw new System.ArgumentNullException("The movable component needs all his visual parts inside a child gameobject call 'Visuals'");
 			}
-			Transform transform = go.transform;
-			transform.position = position;
-			transform.rotation = rotation;
+			Transform ghostTransform = go.transform;
+			ghostTransform.position = position;
+			ghostTransform.rotation = rotation;
 
 
 			// Ghosts within 0.8 units of the current spot are dropped, so the place the object
 			// already stands on is not offered.
-			if(Vector3.Distance(this.transform.position,transform.position) < 0.8f) {
+			if(Vector3.Distance(this.transform.position,ghostTransform.position) < 0.8f) {
 				Destroy(go);
 			}else {
-				_positionObjects.Add(transform);
+				_positionObjects.Add(ghostTransform);
 			}
 		}
 	}
@@ -130,9 +130,9 @@ public class MovableObject : ObjectInteraction {
 		KeyboardInteractionHandler.Instance.DeleteKeyBinding(KeyCode.Escape, Interact);
 
 		while (_positionObjects.Count > 0) {
-			Transform transform = _positionObjects[0];
-			_positionObjects.Remove(transform);
-			Destroy(transform.gameObject);
+			Transform ghostTransform = _positionObjects[0];
+			_positionObjects.Remove(ghostTransform);
+			Destroy(ghostTransform.gameObject);
 		}
 	}
 

@@ -10,7 +10,7 @@ public class Person : ObjectInteraction {
     public CameraTriggerZone currentPosition;
     private bool _interactable;
     private bool _isHintActive = false;
-    private string _animationToPlayOnEneable = string.Empty;
+    private string _animationToPlayOnEnable = string.Empty;
     
 
     protected override void Start() {
@@ -20,9 +20,9 @@ public class Person : ObjectInteraction {
     }
 
     private void OnEnable() {
-        if(!_animationToPlayOnEneable.Equals(string.Empty)) {
-            gameObject.GetComponent<AnimatorControllerMask>().StartAnimation(_animationToPlayOnEneable);
-            _animationToPlayOnEneable = string.Empty;
+        if(!_animationToPlayOnEnable.Equals(string.Empty)) {
+            gameObject.GetComponent<AnimatorControllerMask>().StartAnimation(_animationToPlayOnEnable);
+            _animationToPlayOnEnable = string.Empty;
         }
     }
 
@@ -98,7 +98,7 @@ public class Person : ObjectInteraction {
                 } else {
                     // The animator can't start on an inactive object, so the name is kept and
                     // played in OnEnable.
-                    _animationToPlayOnEneable = currentBehavior.animationName;
+                    _animationToPlayOnEnable = currentBehavior.animationName;
                 }
             }
 		}
@@ -120,7 +120,7 @@ public class Person : ObjectInteraction {
                 if(gameObject.activeInHierarchy) {
                     gameObject.GetComponent<AnimatorControllerMask>().StartAnimation(currentBehavior.animationName);
                 } else {
-                    _animationToPlayOnEneable = currentBehavior.animationName;
+                    _animationToPlayOnEnable = currentBehavior.animationName;
                 }
             }
         }

@@ -44,7 +44,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 	private Vector3 originalPosition;
 	private Quaternion originalRotation;
 	private DepthOfFieldDeprecated _depthOfFieldScript;
-	private bool _beignHeld = false;
+	private bool _beingHeld = false;
 	private bool _ready = false;
 	private List<ObservableSection> _observableSections = null;
 
@@ -98,7 +98,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 		if (!locked) {
 			if (_interactable) {
 				base.Interact ();
-				if(!_beignHeld)
+				if(!_beingHeld)
 				{
 					// The pose is saved before the tween so ReturnToOriginTween can bring the
 					// object back to the same place.
@@ -111,11 +111,11 @@ public class PickUpObjectInteraction : ObjectInteraction
 						}
 					}));
 				}
-				else if(_beignHeld && !isPhoto)
+				else if(_beingHeld && !isPhoto)
 				{
 					ReturnToOriginTween ();
 				}
-				else if(_beignHeld && isPhoto)
+				else if(_beingHeld && isPhoto)
 				{
 					StoreInAlbum();
 				}
@@ -140,7 +140,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 	void MoveToCameraTween()
 	{
 		Rigidbody tempRigidBody = GetComponent<Rigidbody> ();
-		_beignHeld = true;
+		_beingHeld = true;
 		// Invoked without a null check, so at least one listener must be subscribed to
 		// HoldingObject before any pickup.
 		HoldingObject.Invoke (true);
@@ -160,13 +160,13 @@ public class PickUpObjectInteraction : ObjectInteraction
 		if (isPhoto) {
 			AudioManager.Instance.PlayAudio (AudioManager.AudioTracks.Photo_Received);
 			setStoreInAlbumButtonContext ();
-			InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (true);
+			InteractableObjectPreviewController.Instance.pickupButton.gameObject.SetActive (true);
 		} else if (goesInInventory) {
 			AudioManager.Instance.PlayAudio (AudioManager.AudioTracks.Item_Found);
 			setStoreButtonContext ();
-			InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (true);
-			InteractableObjectPreviewController.Instace.interactableName.text = LocalizationManager.Instance.GetLocalizedText (itemName.ToLower()).GetNamedItem("text").InnerXml;
-			InteractableObjectPreviewController.Instace.interactableName.gameObject.SetActive (true);
+			InteractableObjectPreviewController.Instance.pickupButton.gameObject.SetActive (true);
+			InteractableObjectPreviewController.Instance.interactableName.text = LocalizationManager.Instance.GetLocalizedText (itemName.ToLower()).GetNamedItem("text").InnerXml;
+			InteractableObjectPreviewController.Instance.interactableName.gameObject.SetActive (true);
 		}
 
 		Transform mainCameraTransform = Camera.main.transform;
@@ -223,8 +223,8 @@ public class PickUpObjectInteraction : ObjectInteraction
 		}
 		PreviewCameraController.Instance.DeactivatePreviewCamera ();
 		KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Return,StoreInInventory);
-		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
-		InteractableObjectPreviewController.Instace.interactableName.gameObject.SetActive (false);
+		InteractableObjectPreviewController.Instance.pickupButton.gameObject.SetActive (false);
+		InteractableObjectPreviewController.Instance.interactableName.gameObject.SetActive (false);
 
 		if (_depthOfFieldScript != null) {
 			_depthOfFieldScript.enabled = false;
@@ -254,8 +254,8 @@ public class PickUpObjectInteraction : ObjectInteraction
 	public void setStoreButtonContext(){
 		// Listeners are cleared first so the shared button only ever runs the action of the object
 		// currently held.
-		InteractableObjectPreviewController.Instace.pickupButton.onClick.RemoveAllListeners();
-		InteractableObjectPreviewController.Instace.pickupButton.onClick.AddListener(() => {
+		InteractableObjectPreviewController.Instance.pickupButton.onClick.RemoveAllListeners();
+		InteractableObjectPreviewController.Instance.pickupButton.onClick.AddListener(() => {
 			StoreInInventory();
 		});
 
@@ -264,8 +264,8 @@ public class PickUpObjectInteraction : ObjectInteraction
 
 	public void setStoreInAlbumButtonContext()
 	{
-		InteractableObjectPreviewController.Instace.pickupButton.onClick.RemoveAllListeners();
-		InteractableObjectPreviewController.Instace.pickupButton.onClick.AddListener(() => {
+		InteractableObjectPreviewController.Instance.pickupButton.onClick.RemoveAllListeners();
+		InteractableObjectPreviewController.Instance.pickupButton.onClick.AddListener(() => {
 			StoreInAlbum();
 		});
 
@@ -281,8 +281,8 @@ public class PickUpObjectInteraction : ObjectInteraction
 		// on both calls naming the same method.
 		KeyboardInteractionHandler.Instance.DeleteKeyBinding (KeyCode.Return,StoreInInventory);
 		ItemList.NewItem(LocalizationManager.Instance.GetLocalizedText (itemName.ToLower()).GetNamedItem("text").InnerXml,icon);
-		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
-		InteractableObjectPreviewController.Instace.interactableName.gameObject.SetActive (false);
+		InteractableObjectPreviewController.Instance.pickupButton.gameObject.SetActive (false);
+		InteractableObjectPreviewController.Instance.interactableName.gameObject.SetActive (false);
 		AudioManager.Instance.PlayAudio (AudioManager.AudioTracks.Store_Inventory);
 		EndStorageFunction ();
 	}
@@ -295,7 +295,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 		// The album is enabled before the event fires, because OpenAlbum does nothing while the
 		// album is disabled.
 		PhotoAlbumController.Instance.EnablePhotoAlbum ();
-		InteractableObjectPreviewController.Instace.pickupButton.gameObject.SetActive (false);
+		InteractableObjectPreviewController.Instance.pickupButton.gameObject.SetActive (false);
 		EndStorageFunction ();
 		// Fired once the photo is put away, so that the parent's back action, which rebinds
 		// Escape, does not take the keys of the album that opens.
@@ -334,7 +334,7 @@ public class PickUpObjectInteraction : ObjectInteraction
 	}
 
 	private void EndInteraction(){
-		_beignHeld = false;
+		_beingHeld = false;
 		// Same requirement as on pickup: a HoldingObject subscriber must exist or this call
 		// throws.
 		HoldingObject.Invoke (false);

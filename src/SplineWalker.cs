@@ -15,8 +15,8 @@ public class SplineWalker : MonoBehaviour {
 	void Update () {
 
 	}
-	public void Move(float ammount, float duration){
-		float speed = ammount/duration;
+	public void Move(float amount, float duration){
+		float speed = amount/duration;
 		if (speed > 0) {
 			_progress = this + speed;
 		} else {

@@ -8,7 +8,7 @@ public class SubtitlesController: MonoBehaviour {
 
 	private string _targetText = string.Empty;
 	private int _currentCharacter = 0;
-	private float _updtaTextTime = 0.03f;
+	private float _updateTextTime = 0.03f;
 	
 	public Text textComponent;
 	public Button nextButton;
@@ -61,7 +61,7 @@ public class SubtitlesController: MonoBehaviour {
 		while (_currentCharacter < _targetText.Length + 1 && _targetText != string.Empty) {
 			textComponent.text = _targetText.Substring(0, _currentCharacter);
 			_currentCharacter++;
-			yield return new WaitForSeconds(_updtaTextTime);
+			yield return new WaitForSeconds(_updateTextTime);
 		}
 
 		StopCoroutine ("CheckUserInteraction");
