@@ -87,7 +87,7 @@ public class AudioManager : MonoBehaviour
 					//si no hay instancia en la escena entonces me carga el prefab AudioManager desde los recursos de unity
 					GameObject resource = (GameObject)Resources.Load (AUDIO_MANAGER_PATH);
 					//Instantiate the object in the scene
-					//si gructoso las carga entonces me instancia el audio manager
+					//si exitoso las carga entonces me instancia el audio manager
 					if (resource) {
 						//instancio el gameobject
 						AudioManagerObject = Instantiate (resource) as GameObject;

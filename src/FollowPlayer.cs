@@ -83,7 +83,7 @@ public class FollowPlayer : MonoBehaviour {
                 // the start.
                 if (Mathf.Abs(_currentRotation.y) < this.angleRestrictions.y)
                 {
-                    this.transform.RotateAround(this.transform.position, new Vector3(0.0f, 1.0f, 0), _rate * this.rotationSpeed);
+                    this.transform.RotateAround(this.transform.position, Vector3.up, _rate * this.rotationSpeed);
                 }
                 else
                 {

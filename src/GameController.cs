@@ -13,9 +13,8 @@ public class GameController : MonoBehaviour
 		Amy,
 		GrandPa,
 		Father,
-		Mother}
-
-	;
+		Mother
+	}
 
 	public enum GameStates
 	{

@@ -21,8 +21,8 @@ public class RoomController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Documents the order of the rooms list: index 0 to 5 must be Amy's room, bathroom, grandpa's
-	/// room, hallway, parents' room and house entrance.
+	/// Indexes the rooms list, which must hold Amy's room, bathroom, grandpa's room, hallway,
+	/// parents' room and house entrance at index 0 to 5.
 	/// </summary>
 	private enum Rooms
 	{
@@ -78,130 +78,76 @@ public class RoomController : MonoBehaviour
 		bool[] roomStatus = new bool[this.rooms.Count];
 		switch (zone) {
 		case RoomController.CameraZones.AmyRoom:
-			//amyRoom
-			roomStatus [0] = true;
-			//bathRoom
-			roomStatus [1] = false;
-			//grandpaRoom
-			roomStatus [2] = false;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = false;
-			//houseEntrance
-			roomStatus [5] = false;
+			roomStatus [(int)Rooms.AmyRoom] = true;
+			roomStatus [(int)Rooms.Bathroom] = false;
+			roomStatus [(int)Rooms.GrandPaRoom] = false;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = false;
+			roomStatus [(int)Rooms.HouseEntrance] = false;
 			break;
 		case RoomController.CameraZones.BathRoom:
-			//amyRoom
-			roomStatus [0] = false;
-			//bathRoom
-			roomStatus [1] = true;
-			//grandpaRoom
-			roomStatus [2] = false;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = false;
-			//houseEntrance
-			roomStatus [5] = false;
+			roomStatus [(int)Rooms.AmyRoom] = false;
+			roomStatus [(int)Rooms.Bathroom] = true;
+			roomStatus [(int)Rooms.GrandPaRoom] = false;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = false;
+			roomStatus [(int)Rooms.HouseEntrance] = false;
 			break;
 		case RoomController.CameraZones.GrandPaRoom:
-			//amyRoom
-			roomStatus [0] = false;
-			//bathRoom
-			roomStatus [1] = true;
-			//grandpaRoom
-			roomStatus [2] = true;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = false;
-			//houseEntrance
-			roomStatus [5] = false;
+			roomStatus [(int)Rooms.AmyRoom] = false;
+			roomStatus [(int)Rooms.Bathroom] = true;
+			roomStatus [(int)Rooms.GrandPaRoom] = true;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = false;
+			roomStatus [(int)Rooms.HouseEntrance] = false;
 			break;
 		case RoomController.CameraZones.Kitchen:
-			//amyRoom
-			roomStatus [0] = true;
-			//bathRoom
-			roomStatus [1] = false;
-			//grandpaRoom
-			roomStatus [2] = true;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = false;
-			//houseEntrance
-			roomStatus [5] = true;
+			roomStatus [(int)Rooms.AmyRoom] = true;
+			roomStatus [(int)Rooms.Bathroom] = false;
+			roomStatus [(int)Rooms.GrandPaRoom] = true;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = false;
+			roomStatus [(int)Rooms.HouseEntrance] = true;
 			break;
 		case RoomController.CameraZones.HallwayBathroom:
-			//amyRoom
-			roomStatus [0] = true;
-			//bathRoom
-			roomStatus [1] = true;
-			//grandpaRoom
-			roomStatus [2] = true;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = true;
-			//houseEntrance
-			roomStatus [5] = true;
+			roomStatus [(int)Rooms.AmyRoom] = true;
+			roomStatus [(int)Rooms.Bathroom] = true;
+			roomStatus [(int)Rooms.GrandPaRoom] = true;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = true;
+			roomStatus [(int)Rooms.HouseEntrance] = true;
 			break;
 		case RoomController.CameraZones.HallwayMain:
-			//amyRoom
-			roomStatus [0] = true;
-			//bathRoom
-			roomStatus [1] = false;
-			//grandpaRoom
-			roomStatus [2] = true;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = true;
-			//houseEntrance
-			roomStatus [5] = true;
+			roomStatus [(int)Rooms.AmyRoom] = true;
+			roomStatus [(int)Rooms.Bathroom] = false;
+			roomStatus [(int)Rooms.GrandPaRoom] = true;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = true;
+			roomStatus [(int)Rooms.HouseEntrance] = true;
 			break;
 		case RoomController.CameraZones.ParentsRoom:
-			//amyRoom
-			roomStatus [0] = false;
-			//bathRoom
-			roomStatus [1] = false;
-			//grandpaRoom
-			roomStatus [2] = false;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = true;
-			//houseEntrance
-			roomStatus [5] = false;
+			roomStatus [(int)Rooms.AmyRoom] = false;
+			roomStatus [(int)Rooms.Bathroom] = false;
+			roomStatus [(int)Rooms.GrandPaRoom] = false;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = true;
+			roomStatus [(int)Rooms.HouseEntrance] = false;
 			break;
 		case RoomController.CameraZones.LivingRoom:
-			//amyRoom
-			roomStatus [0] = false;
-			//bathRoom
-			roomStatus [1] = false;
-			//grandpaRoom
-			roomStatus [2] = false;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = true;
-			//houseEntrance
-			roomStatus [5] = true;
+			roomStatus [(int)Rooms.AmyRoom] = false;
+			roomStatus [(int)Rooms.Bathroom] = false;
+			roomStatus [(int)Rooms.GrandPaRoom] = false;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = true;
+			roomStatus [(int)Rooms.HouseEntrance] = true;
 			break;
 		case RoomController.CameraZones.HouseEntrance:
-			//amyRoom
-			roomStatus [0] = true;
-			//bathRoom
-			roomStatus [1] = false;
-			//grandpaRoom
-			roomStatus [2] = false;
-			//hallway
-			roomStatus [3] = true;
-			//parentsRoom
-			roomStatus [4] = true;
-			//houseEntrance
-			roomStatus [5] = true;
+			roomStatus [(int)Rooms.AmyRoom] = true;
+			roomStatus [(int)Rooms.Bathroom] = false;
+			roomStatus [(int)Rooms.GrandPaRoom] = false;
+			roomStatus [(int)Rooms.Hallway] = true;
+			roomStatus [(int)Rooms.ParentsRoom] = true;
+			roomStatus [(int)Rooms.HouseEntrance] = true;
 			break;
 		}
 		return roomStatus;
